@@ -39,13 +39,13 @@ namespace eSFKernel
             // GetRange then depend on what that file supplied.
             switch (Chip)
             {
-                case SmartFanChip.ITE_8783:
+                case SmartFanChip.ITE:
                     CreateITE();
                     break;
-                case SmartFanChip.Fintek_71889:
+                case SmartFanChip.Fintek:
                     CreateFintek();
                     break;
-                case SmartFanChip.Nuvoton_3940:
+                case SmartFanChip.Nuvoton:
                     CreateNuvoton();
                     break;
             }
@@ -89,7 +89,7 @@ namespace eSFKernel
                     case (int)CPUType.Westmere:
                         // Only the ITE table is chosen by TjMax; Westmere on other chips breaks
                         // out to the base group.
-                        if (mChip == SmartFanChip.ITE_8783)
+                        if (mChip == SmartFanChip.ITE)
                         {
                             // The mPECI starting value is always replaced by the returnTjMax
                             // result before it is tested.

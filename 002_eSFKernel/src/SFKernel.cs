@@ -160,10 +160,10 @@ namespace eSFKernel
 
             switch (StringTable.Id2Group(StrID))
             {
-                case StringTable.Group.Fan:
+                case StringTable.Group.HmFan:
                     InfoTable.Add(StrID, new InfoFan(StrID, funID));
                     break;
-                case StringTable.Group.Temp:
+                case StringTable.Group.HmTemperature:
                     InfoTable.Add(StrID, new InfoTemp(StrID, funID));
                     break;
                 case StringTable.Group.SmartFan:
@@ -292,5 +292,12 @@ namespace eSFKernel
     {
         AMD,
         INTEL
+    }
+
+    public enum CPUType
+    {
+        Nehalem,
+        Others,
+        Westmere
     }
 }

@@ -263,7 +263,7 @@ namespace FixChart
             temp = CoordGrid2Real(temp);
             e.DrawLine(new Pen(Color.Green, 2), CoordGrid2Real(FixPoint[(int)PointName.Slope]), temp);
             e.DrawLine(new Pen(Color.Green, 2), CoordGrid2Real(FixPoint[(int)PointName.DeltaT]), temp);
-            if (mData.Type != SmartFanDefault.Userdefine)
+            if (mData.Type != SmartFanDefault.Custom)
             {
                 Pen LineStyle = new Pen(pMainLine.Color, pMainLine.Width);
                 AdjustableArrowCap lineCap_start = new AdjustableArrowCap(6, 6, true);

@@ -109,7 +109,7 @@ namespace FixChart
     public class SmartFanData
     {
         public bool Use;
-        public SmartFanMode Mode = SmartFanMode.SmartFan;
+        public SmartFanMode Mode = SmartFanMode.AutomaticMode;
         public SmartFanDefault Type;
 
         public SmartFanData()

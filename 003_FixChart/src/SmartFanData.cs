@@ -17,9 +17,9 @@ namespace FixChart
     public enum SmartFanDefault
     {
         Disable     = 0,
-        Normal      = 1,
-        Quiet       = 2,
-        Silent      = 3,
+        Conservative = 1,
+        Performance = 2,
+        Aggressive  = 3,
         Custom      = 4,
         Current     = 5
     }
@@ -28,6 +28,6 @@ namespace FixChart
     {
         Disable     = 0,
         PWM         = 1,
-        SmartFan    = 2
+        AutomaticMode = 2
     }
 }
