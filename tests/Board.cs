@@ -53,6 +53,17 @@ class Board : IDisposable
         written.Add(path);
     }
 
+    // What the firmware stand-in was sent while the action ran.
+    public static string Sent(Action action)
+    {
+        TextWriter console = Console.Out;
+        var sent = new StringWriter();
+        Console.SetOut(sent);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return sent.ToString().Trim();
+    }
+
     public static KeyValuePair<int, object> Item(int key, object value)
     {
         return new KeyValuePair<int, object>(key, value);

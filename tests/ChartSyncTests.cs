@@ -88,12 +88,8 @@ public class ChartSyncTests
         UI.Call(form, "OnTick", form, EventArgs.Empty);
         Assert.True(apply.Enabled);
 
-        TextWriter console = Console.Out;
-        var sent = new StringWriter();
-        Console.SetOut(sent);
-        try { UI.Call(apply, "OnClick", EventArgs.Empty); }
-        finally { Console.SetOut(console); }
-        Assert.StartsWith("AcpiHMM.EnableSmartFan FanCtlID=1 param1=100 param2=30 param3=3", sent.ToString());
+        Assert.StartsWith("AcpiHMM.EnableSmartFan FanCtlID=1 param1=100 param2=30 param3=3",
+            Board.Sent(() => UI.Call(apply, "OnClick", EventArgs.Empty)));
         Assert.False(apply.Enabled);
         File.Delete(Path.Combine(Application.StartupPath, "IT8728.xml"));
     }

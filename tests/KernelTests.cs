@@ -10,16 +10,6 @@ using Xunit;
 
 public class KernelTests
 {
-    static string Sent(Action action)
-    {
-        TextWriter console = Console.Out;
-        var sent = new StringWriter();
-        Console.SetOut(sent);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return sent.ToString().Trim();
-    }
-
     static InfoSmartFan Control(SFKernel kernel, int id) { return (InfoSmartFan)kernel.Info[id]; }
 
     [Fact]
@@ -183,31 +173,31 @@ public class KernelTests
         {
             InfoSmartFan ite = Control(board.Kernel(), 1026);
             ite.Data = new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Custom, 50, 60, 2, 3) { Slope = 2.375f };
-            Assert.Equal("", Sent(ite.Set));
+            Assert.Equal("", Board.Sent(ite.Set));
             ite.Use(true);
-            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=2 param1=60 param2=50 param3=3 param4=2 param5=3", Sent(ite.Set));
+            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=2 param1=60 param2=50 param3=3 param4=2 param5=3", Board.Sent(ite.Set));
 
             board.Peci = 1;
             ite = Control(board.Kernel(), 1025);
             ite.Data = new ITEData(true, SmartFanMode.AutomaticMode, SmartFanDefault.Custom, 30, 60, 5, 3);
-            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=60 param2=226 param3=3 param4=5 param5=0", Sent(ite.Set));
+            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=60 param2=226 param3=3 param4=5 param5=0", Board.Sent(ite.Set));
             ite.UIGet(new FixChartITE());
             ite.Use(true);
-            Assert.Equal("AcpiHMM.DisableSmartFan FanCtlID=1", Sent(ite.Set));
+            Assert.Equal("AcpiHMM.DisableSmartFan FanCtlID=1", Board.Sent(ite.Set));
 
             board.Chip = (int)SmartFanChip.Fintek;
             InfoSmartFan fintek = Control(board.Kernel(), 1025);
             fintek.Data = new FintekData(true, SmartFanMode.AutomaticMode, SmartFanDefault.Custom, 20, 40, 200, 58);
-            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=236 param2=216 param3=200 param4=58 param5=0", Sent(fintek.Set));
+            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=236 param2=216 param3=200 param4=58 param5=0", Board.Sent(fintek.Set));
             board.Peci = 0;
             fintek = Control(board.Kernel(), 1025);
             fintek.Data = new FintekData(true, SmartFanMode.AutomaticMode, SmartFanDefault.Custom, 63, 43, 200, 58);
-            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=63 param2=43 param3=200 param4=58 param5=0", Sent(fintek.Set));
+            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=63 param2=43 param3=200 param4=58 param5=0", Board.Sent(fintek.Set));
 
             board.Chip = (int)SmartFanChip.Nuvoton;
             InfoSmartFan nuvoton = Control(board.Kernel(), 1025);
             nuvoton.Use(true);
-            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=102 param2=37 param3=3 param4=77 param5=0", Sent(nuvoton.Set));
+            Assert.Equal("AcpiHMM.EnableSmartFan FanCtlID=1 param1=102 param2=37 param3=3 param4=77 param5=0", Board.Sent(nuvoton.Set));
         }
     }
 
