@@ -68,6 +68,9 @@ public class EControlTests
         Bitmap painted = UI.Paint(bar);
         Assert.NotEqual(Color.LightGray.ToArgb(), painted.GetPixel(30, 15).ToArgb());
         Assert.Equal(Color.LightGray.ToArgb(), painted.GetPixel(80, 15).ToArgb());
+
+        bar.Value = 100;
+        Assert.NotEqual(Color.White.ToArgb(), UI.Paint(bar).GetPixel(bar.Width - 3, 15).ToArgb());
     }
 
     [Fact]
@@ -77,6 +80,7 @@ public class EControlTests
         list.Items = new List<string> { "CPU", "System", "Power" };
         var sliders = UI.Field<List<AssemblySlider>>(list, "SliderList");
         Assert.Equal(new[] { "CPU", "System", "Power" }, sliders.Select(s => s.Text));
+        Assert.Equal(sliders, list.Controls.Cast<AssemblySlider>());
         Assert.Equal(2 * sliders[0].Height, sliders[2].Top);
 
         var changed = new List<int>();

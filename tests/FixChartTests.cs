@@ -59,6 +59,14 @@ public class FixChartTests
         Point selected = UI.Pixel(chart, new Point(4, 3)), normal = UI.Pixel(chart, new Point(6, 6));
         Assert.Equal(Color.FromArgb(255, 165, 0).ToArgb(), bmp.GetPixel(selected.X + 3, selected.Y + 3).ToArgb());
         Assert.Equal(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(normal.X + 3, normal.Y + 3).ToArgb());
+
+        // The fan pictures stand in for the Y labels only while those are hidden.
+        var grid = UI.Field<Rectangle>(chart, "GridRect");
+        Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(grid.Left - 20, 20).ToArgb());
+        chart.ChartStyle.XShowTextList = false;
+        chart.ChartStyle.YShowTextList = true;
+        bmp = UI.Paint(chart);
+        Assert.DoesNotContain(Enumerable.Range(10, 20).SelectMany(y => Enumerable.Range(grid.Left - 30, 20).Select(x => bmp.GetPixel(x, y).ToArgb())), c => c == Color.Red.ToArgb());
     }
 
     [Fact]

@@ -47,6 +47,13 @@ public class StrTableTests
         var data = (ITEData)loaded[3];
         Assert.True(data == (ITEData)saved[3]);
         Assert.True(data.Use);
+
+        // A value the serializer cannot write fails the save but leaves the file free.
+        saved.Add(4, new System.Collections.Generic.Dictionary<int, int>());
+        Assert.False(saved.Save(file));
+        saved.SaveDataList.Remove(4);
+        Assert.True(saved.Save(file));
+        Assert.True(loaded.Load(file));
         File.Delete(file);
     }
 

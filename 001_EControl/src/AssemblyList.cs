@@ -49,8 +49,8 @@ namespace EControl
         /// </summary>
         protected void SetupAssemblySliderList()
         {
-            // This clears only the list. Sliders already added to Controls stay on the panel and
-            // stay subscribed.
+            foreach (AssemblySlider slider in SliderList)
+                this.Controls.Remove(slider);
             SliderList.Clear();
             for (int i = 0; i < TextList.Count; i += 1)
             {

@@ -55,15 +55,14 @@ namespace EControl
 
         /// <summary>
         /// Builds a closed rectangle outline with corner arcs of the given size. Each straight edge
-        /// starts and stops half a corner size in from the corners. Only the right edge's end uses
-        /// size.Width, which matters only when the corner size is not square.
+        /// starts and stops half a corner size in from the corners.
         /// </summary>
         public static GraphicsPath CreateRoundRectPath(Rectangle rect, Size size)
         {
             GraphicsPath p = new GraphicsPath();
             p.AddLine(rect.Left + size.Width / 2, rect.Top, rect.Right - size.Width / 2, rect.Top);
             p.AddArc(rect.Right - size.Width, rect.Top, size.Width, size.Height, 270, 90);
-            p.AddLine(rect.Right, rect.Top + size.Height / 2, rect.Right, rect.Bottom - size.Width / 2);
+            p.AddLine(rect.Right, rect.Top + size.Height / 2, rect.Right, rect.Bottom - size.Height / 2);
             p.AddArc(rect.Right - size.Width, rect.Bottom - size.Height, size.Width, size.Height, 0, 90);
             p.AddLine(rect.Right - size.Width / 2, rect.Bottom, rect.Left + size.Width / 2, rect.Bottom);
             p.AddArc(rect.Left, rect.Bottom - size.Height, size.Width, size.Height, 90, 90);

@@ -118,10 +118,10 @@ namespace EControl
             rectOut = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
             rectIn = new Rectangle(1, 1, this.Width - 3, this.Height - 3);
             rectLight = new Rectangle(0, 0, this.Width - 1, this.Height / 2);
-            // The left half is one pixel wider than the right so the two gradients overlap and
-            // leave no seam at odd widths.
+            // The left half reaches one pixel into the right half so the two gradients overlap and
+            // leave no seam; the right half reaches the right edge at any width.
             rectLeft = new Rectangle(rectIn.Left, rectIn.Top, rectIn.Width / 2 + 1, rectIn.Height);
-            rectRight = new Rectangle(rectIn.Left + rectIn.Width / 2, rectIn.Top, rectIn.Width / 2, rectIn.Height);
+            rectRight = new Rectangle(rectIn.Left + rectIn.Width / 2, rectIn.Top, rectIn.Width - rectIn.Width / 2, rectIn.Height);
             pOutLine = ELibs.CreateRoundRectPath(rectOut, new Size(2, 2));
             pInLine = ELibs.CreateRoundRectPath(rectIn, new Size(2, 2));
         }

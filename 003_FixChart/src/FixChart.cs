@@ -314,8 +314,7 @@ namespace FixChart
                         e.DrawString(string.Format("{0}", (i * 10)), new Font("Arial", 8), bTextDark, new PointF(GridRect.Left, YCoord - 6), textRtoL);
                     }
 				}
-                // XShowTextList controls this Y-side picture, so it is tied to the X gradient bar.
-                if (!StyleFlag.XShowTextList)
+                if (!StyleFlag.YShowTextList)
                 {
                     e.DrawImage(global::FixChart.Properties.Resources.FanFast, new Point(GridRect.Left - 30, 10));
                     e.DrawImage(global::FixChart.Properties.Resources.FanSlow, new Point(GridRect.Left - 30, GridRect.Bottom - 20));

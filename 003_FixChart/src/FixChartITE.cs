@@ -237,7 +237,7 @@ namespace FixChart
                     Point[] points_up = new Point[3];
                     points_up[0] = CoordGrid2Real(FixPoint[(int)PointName.PWM_TEMP]);
                     points_up[1] = CoordGrid2Real(new Point(SlopeEdgeX(SlopeRange.Min, FixPoint[(int)PointName.PWM_TEMP], PWMRange.Max), PWMRange.Max));
-                    points_up[2] = CoordGrid2Real(new Point(SlopeEdgeX(SlopeRange.Max - 1, FixPoint[(int)PointName.PWM_TEMP], PWMRange.Max), PWMRange.Max));
+                    points_up[2] = CoordGrid2Real(new Point(SlopeEdgeX(SlopeRange.Max + 1, FixPoint[(int)PointName.PWM_TEMP], PWMRange.Max), PWMRange.Max));
                     e.FillPolygon(new SolidBrush(Color.PowderBlue), points_up);
                     break;
                 //DeltaT

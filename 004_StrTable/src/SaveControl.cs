@@ -62,6 +62,8 @@ namespace StrTable
 				if (check != null)
 					check.Close();
 
+				writer.Close();
+
 				return false;
 			}
 
