@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using EControl;
 using eSFKernel;
 using FixChart;
+using StrTable;
 
 namespace Example
 {
@@ -14,6 +15,7 @@ namespace Example
     /// </summary>
     public class MainForm : Form
     {
+        static readonly string SettingFile = Application.StartupPath + @"\Setting.xml";
         SFKernel kernel = new SFKernel();
         List<InfoBase> entries = new List<InfoBase>();
         ListBox list = new ListBox();
@@ -33,6 +35,7 @@ namespace Example
 
         public MainForm()
         {
+            Save.SaveMan.Load(SettingFile);
             Text = "Smart Fan " + kernel.ChipString;
             ClientSize = new Size(740, 420);
             list.Bounds = new Rectangle(10, 10, 340, 400);
@@ -119,6 +122,7 @@ namespace Example
             control.UIGet(chart);
             control.Use(true);
             control.Set();
+            Save.SaveMan.Save(SettingFile);
             SetupList();
             OnTick(this, EventArgs.Empty);
         }

@@ -91,6 +91,12 @@ public class ChartSyncTests
         Assert.StartsWith("AcpiHMM.EnableSmartFan FanCtlID=1 param1=100 param2=30 param3=3",
             Board.Sent(() => UI.Call(apply, "OnClick", EventArgs.Empty)));
         Assert.False(apply.Enabled);
+
+        StrTable.Save.SaveMan.SaveDataList.Clear();
+        var control = (InfoSmartFan)UI.Field<SFKernel>(new MainForm(), "kernel").Info[1025];
+        foreach (var data in new[] { (ITEData)control.Data, (ITEData)control.CustomData })
+            Assert.True(data.Temp == 30 && data.PWM == 100 && data.Type == SmartFanDefault.Custom);
         File.Delete(Path.Combine(Application.StartupPath, "IT8728.xml"));
+        File.Delete(Path.Combine(Application.StartupPath, "Setting.xml"));
     }
 }
