@@ -65,31 +65,35 @@ namespace EControl
             {
                 if (this.pressed)
                 {
-                    e.Graphics.FillPolygon(new LinearGradientBrush(r, Color.GreenYellow, Color.White, LinearGradientMode.Vertical), points);
+                    using (LinearGradientBrush brush = new LinearGradientBrush(r, Color.GreenYellow, Color.White, LinearGradientMode.Vertical))
+                        e.Graphics.FillPolygon(brush, points);
                 }
                 else
                 {
                     if (this.entered)
                     {
-                        e.Graphics.FillPolygon(new LinearGradientBrush(r, Color.DeepSkyBlue, Color.White, LinearGradientMode.Vertical), points);
+                        using (LinearGradientBrush brush = new LinearGradientBrush(r, Color.DeepSkyBlue, Color.White, LinearGradientMode.Vertical))
+                            e.Graphics.FillPolygon(brush, points);
                     }
                     else
                     {
                         // In the normal state the fill is skipped when the clip area is empty.
                         if (e.ClipRectangle.Width != 0 && e.ClipRectangle.Height != 0)
                         {
-                            e.Graphics.FillPolygon(new LinearGradientBrush(r, Color.Gray, Color.White, LinearGradientMode.Vertical), points);
+                            using (LinearGradientBrush brush = new LinearGradientBrush(r, Color.Gray, Color.White, LinearGradientMode.Vertical))
+                                e.Graphics.FillPolygon(brush, points);
                         }
                     }
                 }
             }
             else
             {
-                e.Graphics.FillPolygon(new LinearGradientBrush(r, Color.DarkGray, Color.Gray, LinearGradientMode.Vertical), points);
+                using (LinearGradientBrush brush = new LinearGradientBrush(r, Color.DarkGray, Color.Gray, LinearGradientMode.Vertical))
+                    e.Graphics.FillPolygon(brush, points);
             }
             // The fill is drawn at high speed and only the outline is antialiased.
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            e.Graphics.DrawPolygon(new Pen(Color.Black), points);
+            e.Graphics.DrawPolygon(Pens.Black, points);
             base.OnPaint(e);
         }
 

@@ -88,7 +88,8 @@ namespace EControl
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), 0, 0);
+            using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                e.Graphics.DrawString(this.Text, this.Font, brush, 0, 0);
             base.OnPaint(e);
         }
 

@@ -122,6 +122,8 @@ namespace EControl
             // leave no seam; the right half reaches the right edge at any width.
             rectLeft = new Rectangle(rectIn.Left, rectIn.Top, rectIn.Width / 2 + 1, rectIn.Height);
             rectRight = new Rectangle(rectIn.Left + rectIn.Width / 2, rectIn.Top, rectIn.Width - rectIn.Width / 2, rectIn.Height);
+            pOutLine?.Dispose();
+            pInLine?.Dispose();
             pOutLine = ELibs.CreateRoundRectPath(rectOut, new Size(2, 2));
             pInLine = ELibs.CreateRoundRectPath(rectIn, new Size(2, 2));
         }
@@ -144,18 +146,24 @@ namespace EControl
                                       rectIn.Height - 1);
 
             //Background
-            pe.Graphics.FillRectangle(new LinearGradientBrush(rectRight, cMiddle, cEnd, LinearGradientMode.Horizontal), rectRight);
-            pe.Graphics.FillRectangle(new LinearGradientBrush(rectLeft, cStart, cMiddle, LinearGradientMode.Horizontal), rectLeft);
+            using (LinearGradientBrush brush = new LinearGradientBrush(rectRight, cMiddle, cEnd, LinearGradientMode.Horizontal))
+                pe.Graphics.FillRectangle(brush, rectRight);
+            using (LinearGradientBrush brush = new LinearGradientBrush(rectLeft, cStart, cMiddle, LinearGradientMode.Horizontal))
+                pe.Graphics.FillRectangle(brush, rectLeft);
 
             //Margin and Border
-            pe.Graphics.DrawPath(new Pen(cOutLine), pOutLine);
-            pe.Graphics.DrawPath(new Pen(cInLine), pInLine);
+            using (Pen pen = new Pen(cOutLine))
+                pe.Graphics.DrawPath(pen, pOutLine);
+            using (Pen pen = new Pen(cInLine))
+                pe.Graphics.DrawPath(pen, pInLine);
 
             //Mask
-            pe.Graphics.FillRectangle(new SolidBrush(this.cBase), rectMask);
+            using (SolidBrush brush = new SolidBrush(this.cBase))
+                pe.Graphics.FillRectangle(brush, rectMask);
 
             //Light Rectangle
-            pe.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(50, 255, 255, 255)), rectLight);
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(50, 255, 255, 255)))
+                pe.Graphics.FillRectangle(brush, rectLight);
 
             //Value
             if (ShowValue)
@@ -165,8 +173,9 @@ namespace EControl
                 if (this.Value.ToString().Length > 0)
                 {
                     SizeF size = pe.Graphics.MeasureString(this.Value.ToString(), this.Font);
-                    pe.Graphics.DrawString(this.Value.ToString(), this.Font,
-                        new SolidBrush(this.ForeColor), ELibs.Align(this.Size, Size.Truncate(size), this.valuealign));
+                    using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                        pe.Graphics.DrawString(this.Value.ToString(), this.Font,
+                            brush, ELibs.Align(this.Size, Size.Truncate(size), this.valuealign));
                 }
             }
             base.OnPaint(pe);

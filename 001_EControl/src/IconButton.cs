@@ -164,7 +164,7 @@ namespace EControl
                     }
                     else
                     {
-                        e.Graphics.FillRectangle(new SolidBrush(Color.Blue), r);
+                        e.Graphics.FillRectangle(Brushes.Blue, r);
                     }
                 }
                 else if (entered)
@@ -176,7 +176,7 @@ namespace EControl
                     }
                     else
                     {
-                        e.Graphics.FillRectangle(new SolidBrush(Color.Yellow), r);
+                        e.Graphics.FillRectangle(Brushes.Yellow, r);
                     }
                 }
                 else
@@ -188,7 +188,7 @@ namespace EControl
                     }
                     else
                     {
-                        e.Graphics.FillRectangle(new SolidBrush(Color.White), r);
+                        e.Graphics.FillRectangle(Brushes.White, r);
                     }
                 }
             }
@@ -201,7 +201,7 @@ namespace EControl
                 }
                 else
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(Color.Gray), r);
+                    e.Graphics.FillRectangle(Brushes.Gray, r);
                 }
             }
 
@@ -217,7 +217,8 @@ namespace EControl
                 {
                     // When there is no selection image, a 6-pixel green frame is drawn on the
                     // control's outer rectangle, so half of the pen width is clipped.
-                    e.Graphics.DrawRectangle(new Pen(Color.LawnGreen, 6), r);
+                    using (Pen pen = new Pen(Color.LawnGreen, 6))
+                        e.Graphics.DrawRectangle(pen, r);
                 }
             }
             
@@ -238,8 +239,9 @@ namespace EControl
                 // part of TextAlign.
                 if (ImageBG != null)
                     p.Y = ImageBG.Height;
-                e.Graphics.DrawString(Text, Font, new SolidBrush(this.ForeColor),
-                    p, textvertical ? new StringFormat(StringFormatFlags.DirectionVertical) : null);
+                using (SolidBrush brush = new SolidBrush(this.ForeColor))
+                using (StringFormat format = textvertical ? new StringFormat(StringFormatFlags.DirectionVertical) : null)
+                    e.Graphics.DrawString(Text, Font, brush, p, format);
             }
         }    
     }
