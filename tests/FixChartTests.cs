@@ -213,6 +213,7 @@ public class FixChartTests
         copy.Copy(shifted);
         Assert.True(copy == shifted);
         Assert.True(copy != r);
+        Assert.True(copy != null && !(copy == null));
     }
 
     [Fact]
@@ -245,5 +246,9 @@ public class FixChartTests
         Assert.True(plain == new SmartFanData(false, SmartFanMode.Disable, SmartFanDefault.Disable));
         Assert.True(plain != new SmartFanData(true, SmartFanMode.AutomaticMode, SmartFanDefault.Disable));
         Assert.Equal(SmartFanMode.AutomaticMode, new SmartFanData().Mode);
+
+        // Null and other types are unequal, not errors.
+        Assert.True(ite != null && fintek != null && nuvoton != null && plain != null);
+        Assert.False(ite.Equals(null) || ite.Equals(fintek) || fintek.Equals(null) || nuvoton.Equals(plain) || plain.Equals(null));
     }
 }

@@ -37,11 +37,11 @@ namespace FixChart
         }
 
         /// <summary>
-        /// Goes through operator ==, so obj must be a FintekData.
+        /// Goes through operator ==; null or another type gives false.
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (!((FintekData)obj == this)) 
+            if (!(obj as FintekData == this)) 
                 return false;
             return true;
         }
@@ -60,6 +60,8 @@ namespace FixChart
         /// </summary>
         public static bool operator ==(FintekData r1, FintekData r2)
         {
+            if (ReferenceEquals(r1, null) || ReferenceEquals(r2, null))
+                return ReferenceEquals(r1, r2);
             if (r1.Mode != r2.Mode || r1.Type != r2.Type || r1.HTemp != r2.HTemp || r1.LTemp != r2.LTemp || r1.HPwm!=r2.HPwm || r1.LPwm!=r2.LPwm)
                 return false;
             return true;

@@ -197,7 +197,7 @@ namespace FixChart
 
         private void SetupFixChart()
         {
-            // Creates the handle early. The Graphics is not disposed here.
+            // Creates the handle early.
             Graphics g = Graphics.FromHwnd(Handle);
 
             // The square grid size is taken from the control height less room for the labels.
@@ -206,6 +206,7 @@ namespace FixChart
             GridRect.Width = Size.Height - (int)(g.MeasureString("0000", Font).Width * 2f + g.MeasureString("0000", Font).Height);
             GridRect.Height = GridRect.Width;
             GridRect.Location = new Point((int)(g.MeasureString("000000", Font).Width + g.MeasureString("0000", Font).Height), GridRect.Top);
+            g.Dispose();
         }
 		protected override void OnPaint(PaintEventArgs pe)
 		{
@@ -277,12 +278,13 @@ namespace FixChart
                 {
                     
                     // Both halves are one pixel wider than half the grid, so odd widths leave no
-                    // gap between them. Each gradient brush is created on every paint and is not
-                    // disposed.
+                    // gap between them.
                     Rectangle leftBlock = new Rectangle(GridRect.Left, GridRect.Bottom, GridRect.Width / 2 + 1, 10);
                     Rectangle rightBlock = new Rectangle(GridRect.Left + (GridRect.Width / 2), GridRect.Bottom, GridRect.Width / 2 + 1, 10);
-                    e.FillRectangle(new LinearGradientBrush(rightBlock, Color.Yellow, Color.Red, LinearGradientMode.Horizontal), rightBlock);
-                    e.FillRectangle(new LinearGradientBrush(leftBlock, Color.LightSeaGreen, Color.Yellow, LinearGradientMode.Horizontal), leftBlock);
+                    using (LinearGradientBrush brush = new LinearGradientBrush(rightBlock, Color.Yellow, Color.Red, LinearGradientMode.Horizontal))
+                        e.FillRectangle(brush, rightBlock);
+                    using (LinearGradientBrush brush = new LinearGradientBrush(leftBlock, Color.LightSeaGreen, Color.Yellow, LinearGradientMode.Horizontal))
+                        e.FillRectangle(brush, leftBlock);
                 }
 
 			}
@@ -311,7 +313,8 @@ namespace FixChart
 						new Point(GridRect.Left + GridRect.Width, YCoord));
                     if (StyleFlag.YShowTextList)
                     {
-                        e.DrawString(string.Format("{0}", (i * 10)), new Font("Arial", 8), bTextDark, new PointF(GridRect.Left, YCoord - 6), textRtoL);
+                        using (Font font = new Font("Arial", 8))
+                            e.DrawString(string.Format("{0}", (i * 10)), font, bTextDark, new PointF(GridRect.Left, YCoord - 6), textRtoL);
                     }
 				}
                 if (!StyleFlag.YShowTextList)
@@ -441,7 +444,7 @@ namespace FixChart
 			str = YCoordText + (StyleFlag.YShowTextUnit ? "(" + YUnitText + ")" : "");
             e.DrawString(str, Font, bTextDark, new Point(GridRect.Left - (int)e.MeasureString(str, Font).Height - 10,
 				GridRect.Top + GridRect.Height / 2 - (int)(e.MeasureString(str, Font).Width / 2)),
-				new StringFormat(StringFormatFlags.DirectionVertical));
+				textVertical);
         }
 
         /// <summary>

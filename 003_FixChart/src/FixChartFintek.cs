@@ -211,7 +211,7 @@ namespace FixChart
                     position = new Point();
                     position = CoordGrid2Real(new Point(FixPoint[(int)PointName.Low].X + (int)(mInterval * mRange[(int)RangeName.Temp].GetRange),
                                                         FixPoint[(int)PointName.Low].Y + (int)(mInterval * mRange[(int)RangeName.PWM].GetRange)));
-                    e.FillRectangle(new SolidBrush(Color.PowderBlue), new Rectangle(position.X, GridRect.Top,
+                    e.FillRectangle(Brushes.PowderBlue, new Rectangle(position.X, GridRect.Top,
                                     GridRect.Right - position.X, position.Y - GridRect.Top));
                     break;
                 //Down
@@ -220,7 +220,7 @@ namespace FixChart
                     position2 = new Point();
                     position2 = CoordGrid2Real(new Point(FixPoint[(int)PointName.High].X - (int)(mInterval * mRange[(int)RangeName.Temp].GetRange),
                                                         FixPoint[(int)PointName.High].Y - (int)(mInterval * mRange[(int)RangeName.PWM].GetRange)));
-                    e.FillRectangle(new SolidBrush(Color.PowderBlue), new Rectangle(GridRect.Left, position2.Y,
+                    e.FillRectangle(Brushes.PowderBlue, new Rectangle(GridRect.Left, position2.Y,
                                     position2.X - GridRect.Left, GridRect.Bottom - position2.Y));
                     break;
             }

@@ -188,27 +188,27 @@ namespace FixChart
             if (StyleFlag.ShowTestPoint)
             {
                 pe.Graphics.DrawString(String.Format("PWM:{0} ({1},{2})", mData.PWM, FixPoint[(int)PointName.PWM_TEMP].X, FixPoint[(int)PointName.PWM_TEMP].Y),
-                                        Font, new SolidBrush(Color.Black), new Point(GridRect.Left + 2, GridRect.Top));
+                                        Font, Brushes.Black, new Point(GridRect.Left + 2, GridRect.Top));
                 switch (mPECI2)
                 {
                     case 0:
                         pe.Graphics.DrawString(String.Format("TEMP:{0}", mData.Temp),
-                                       Font, new SolidBrush(Color.Black), new Point(GridRect.Left + 2, GridRect.Top + 20));
+                                       Font, Brushes.Black, new Point(GridRect.Left + 2, GridRect.Top + 20));
                         break;
                     case 1:
                         pe.Graphics.DrawString(String.Format("PECI:-{0}", mData.Temp),
-                                       Font, new SolidBrush(Color.Black), new Point(GridRect.Left + 2, GridRect.Top + 20));
+                                       Font, Brushes.Black, new Point(GridRect.Left + 2, GridRect.Top + 20));
                         break;
                     case 2:
                         pe.Graphics.DrawString(String.Format("DTS:{0}", mData.Temp),
-                                       Font, new SolidBrush(Color.Black), new Point(GridRect.Left + 2, GridRect.Top + 20));
+                                       Font, Brushes.Black, new Point(GridRect.Left + 2, GridRect.Top + 20));
                         break;
                 }
                 
                 pe.Graphics.DrawString(String.Format("Slope:{0} ({1},{2})", mData.Slope,FixPoint[(int)PointName.Slope].X, FixPoint[(int)PointName.Slope].Y),
-                                        Font, new SolidBrush(Color.Black), new Point(GridRect.Left + 2, GridRect.Top + 40));
+                                        Font, Brushes.Black, new Point(GridRect.Left + 2, GridRect.Top + 40));
                 pe.Graphics.DrawString(String.Format("DeltaT:{0}", mData.DeltaT),
-                                        Font, new SolidBrush(Color.Black), new Point(GridRect.Left + 2, GridRect.Top + 60));
+                                        Font, Brushes.Black, new Point(GridRect.Left + 2, GridRect.Top + 60));
             }
         }
         /// <summary>
@@ -230,7 +230,7 @@ namespace FixChart
 		            slope_points[2] = CoordGrid2Real(new Point(mData.DeltaT, 0));
 		            slope_points[3] = CoordGrid2Real(new Point(SlopeEdgeX(SlopeRange.Max + 1,
 		                                         FixPoint[(int)PointName.Slope], 0), 0));
-		            e.FillPolygon(new SolidBrush(Color.PowderBlue), slope_points);
+		            e.FillPolygon(Brushes.PowderBlue, slope_points);
                     break;
                 //Slope
                 case (int)PointName.Slope:
@@ -238,7 +238,7 @@ namespace FixChart
                     points_up[0] = CoordGrid2Real(FixPoint[(int)PointName.PWM_TEMP]);
                     points_up[1] = CoordGrid2Real(new Point(SlopeEdgeX(SlopeRange.Min, FixPoint[(int)PointName.PWM_TEMP], PWMRange.Max), PWMRange.Max));
                     points_up[2] = CoordGrid2Real(new Point(SlopeEdgeX(SlopeRange.Max + 1, FixPoint[(int)PointName.PWM_TEMP], PWMRange.Max), PWMRange.Max));
-                    e.FillPolygon(new SolidBrush(Color.PowderBlue), points_up);
+                    e.FillPolygon(Brushes.PowderBlue, points_up);
                     break;
                 //DeltaT
                 case (int)PointName.DeltaT:
@@ -248,7 +248,7 @@ namespace FixChart
                     points_low[1] = CoordGrid2Real(FixPoint[(int)PointName.PWM_TEMP]);
                     points_low[2] = CoordGrid2Real(new Point(SlopeEdgeX(mData.Slope, FixPoint[(int)PointName.PWM_TEMP], PWMRange.Max), PWMRange.Max));
                     points_low[3] = CoordGrid2Real(new Point(SlopeEdgeX(mData.Slope, point_low_left, PWMRange.Max), PWMRange.Max));
-                    e.FillPolygon(new SolidBrush(Color.PowderBlue), points_low);
+                    e.FillPolygon(Brushes.PowderBlue, points_low);
                     break;
             }
         }
@@ -261,17 +261,22 @@ namespace FixChart
             Point temp;
             temp = new Point(FixPoint[(int)PointName.Slope].X - mData.DeltaT, FixPoint[(int)PointName.Slope].Y);
             temp = CoordGrid2Real(temp);
-            e.DrawLine(new Pen(Color.Green, 2), CoordGrid2Real(FixPoint[(int)PointName.Slope]), temp);
-            e.DrawLine(new Pen(Color.Green, 2), CoordGrid2Real(FixPoint[(int)PointName.DeltaT]), temp);
+            using (Pen pen = new Pen(Color.Green, 2))
+                e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.Slope]), temp);
+            using (Pen pen = new Pen(Color.Green, 2))
+                e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.DeltaT]), temp);
             if (mData.Type != SmartFanDefault.Custom)
             {
                 Pen LineStyle = new Pen(pMainLine.Color, pMainLine.Width);
                 AdjustableArrowCap lineCap_start = new AdjustableArrowCap(6, 6, true);
                 LineStyle.CustomEndCap = lineCap_start;
                 e.DrawLine(LineStyle, CoordGrid2Real(FixPoint[(int)PointName.PWM_TEMP]), CenterPoint(CoordGrid2Real(FixPoint[(int)PointName.PWM_TEMP]), CoordGrid2Real(FixPoint[(int)PointName.Slope])));
+                LineStyle.Dispose();
                 LineStyle = new Pen(Color.Green, 2);
                 LineStyle.CustomEndCap = lineCap_start;
                 e.DrawLine(LineStyle, temp, CenterPoint(temp, CoordGrid2Real(FixPoint[(int)PointName.DeltaT])));
+                LineStyle.Dispose();
+                lineCap_start.Dispose();
             }
             base.DrawLine(e);
         }

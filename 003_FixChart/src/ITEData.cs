@@ -51,7 +51,7 @@ namespace FixChart
 
         public override bool Equals(object obj)
         {
-            if (!((ITEData)obj == this))
+            if (!(obj as ITEData == this))
                 return false;
 
             return true;
@@ -71,6 +71,8 @@ namespace FixChart
         /// </summary>
         public static bool operator ==(ITEData r1, ITEData r2)
         {
+            if (ReferenceEquals(r1, null) || ReferenceEquals(r2, null))
+                return ReferenceEquals(r1, r2);
             if (r1.Mode != r2.Mode || r1.Type != r2.Type || r1.Temp != r2.Temp || r1.PWM != r2.PWM || !(Math.Abs(r1.Slope - r2.Slope) < 0.5) || r1.DeltaT != r2.DeltaT)
                 return false;
             return true;

@@ -62,9 +62,9 @@ namespace FixChart
 
         public override bool Equals(object obj)
         {
-            // The cast throws on a non-NuvotonData object; because == is overloaded, this compares
-            // field values, not references.
-            if (((NuvotonData)obj) == this)
+            // Null or another type gives false; because == is overloaded, this compares field
+            // values, not references.
+            if (obj as NuvotonData == this)
                 return true;
             return false;
         }
@@ -75,11 +75,13 @@ namespace FixChart
         }
 
         /// <summary>
-        /// Compares Mode, Type and the seven settings but not the base in-use flag; a null operand
-        /// throws NullReferenceException.
+        /// Compares Mode, Type and the seven settings but not the base in-use flag; null equals
+        /// only null.
         /// </summary>
         public static bool operator ==(NuvotonData r1, NuvotonData r2)
         {
+            if (ReferenceEquals(r1, null) || ReferenceEquals(r2, null))
+                return ReferenceEquals(r1, r2);
             if ((r1.Mode != r2.Mode)       ||
                 (r1.Type != r2.Type)       ||
                 (r1.Tolerance != r2.Tolerance) ||

@@ -50,10 +50,12 @@ namespace FixChart
 		}
 
 		/// <summary>
-		/// Compares fields only; a null operand throws NullReferenceException.
+		/// Compares fields only; null equals only null.
 		/// </summary>
 		public static bool operator !=(Range r1, Range r2)
 		{
+			if (ReferenceEquals(r1, null) || ReferenceEquals(r2, null))
+				return !ReferenceEquals(r1, r2);
 			if(r1.min != r2.min || r1.max != r2.max)
 				return true;
 			return false;
@@ -61,6 +63,8 @@ namespace FixChart
 
 		public static bool operator ==(Range r1, Range r2)
 		{
+			if (ReferenceEquals(r1, null) || ReferenceEquals(r2, null))
+				return ReferenceEquals(r1, r2);
 			if(r1.min != r2.min || r1.max != r2.max)
 				return false;
 			return true;
@@ -132,7 +136,7 @@ namespace FixChart
         /// </summary>
         public override bool Equals(object obj)
         {
-                if ((SmartFanData)obj != this)
+                if (obj as SmartFanData != this)
                     return false;
                 return true;
         }
@@ -147,6 +151,8 @@ namespace FixChart
         /// </summary>
         public static bool operator ==(SmartFanData r1,SmartFanData r2)
         {
+            if (ReferenceEquals(r1, null) || ReferenceEquals(r2, null))
+                return ReferenceEquals(r1, r2);
             if (r1.Mode != r2.Mode || r1.Type != r2.Type)
                 return false;
             return true;
