@@ -24,6 +24,10 @@ public class KernelTests
             fan.InvokeMethod();
             Assert.Equal(2u, fan["StrID"]);
             Assert.Equal(2100u, fan["Data"]);
+            // A call that fails leaves no result of the last call behind.
+            fan["FanID"] = null;
+            fan.InvokeMethod();
+            Assert.Equal(0, fan["Data"]);
             fan["FanID"] = 7;
             fan.InvokeMethod();
             Assert.Equal(0u, fan["StrID"]);

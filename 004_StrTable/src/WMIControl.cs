@@ -76,8 +76,10 @@ namespace StrTable
 				managementClass.Scope = new ManagementScope("\\\\.\\root\\wmi");
 
 				// Only the first instance is used. A class with no instances gives null.
-				foreach (ManagementObject instance in managementClass.GetInstances())
-					return instance;
+				using (managementClass)
+				using (ManagementObjectCollection instances = managementClass.GetInstances())
+					foreach (ManagementObject instance in instances)
+						return instance;
 			}
 			catch (Exception)
 			{
@@ -100,6 +102,8 @@ namespace StrTable
 			}
 			catch(Exception)
 			{
+				// No result: reading any name now gives 0, not the last call's values.
+				outParams = null;
 				System.Console.WriteLine("Error! InvokeMethod : " + ClassName + " " + MethodName);
 			}
 		}

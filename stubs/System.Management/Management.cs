@@ -16,7 +16,7 @@ namespace System.Management
 
     public class InvokeMethodOptions { }
 
-    public class ManagementClass
+    public class ManagementClass : IDisposable
     {
         string className;
         XElement board;
@@ -33,10 +33,32 @@ namespace System.Management
             board = XDocument.Load(file).Root.Element(path);
         }
 
-        public ManagementObject[] GetInstances()
+        public ManagementObjectCollection GetInstances()
         {
-            return board == null ? new ManagementObject[0] : new[] { new ManagementObject(className, board) };
+            return new ManagementObjectCollection(board == null ? new ManagementObject[0] : new[] { new ManagementObject(className, board) });
         }
+
+        public void Dispose() { }
+    }
+
+    /// <summary>
+    /// The instances of a class; it holds nothing to release.
+    /// </summary>
+    public class ManagementObjectCollection : IDisposable
+    {
+        ManagementObject[] items;
+
+        internal ManagementObjectCollection(ManagementObject[] inItems)
+        {
+            items = inItems;
+        }
+
+        public Collections.IEnumerator GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
+
+        public void Dispose() { }
     }
 
     /// <summary>
