@@ -61,6 +61,7 @@ namespace FixChart
 
         private StringFormat textRtoL = new StringFormat(StringFormatFlags.DirectionRightToLeft);
         private StringFormat textVertical = new StringFormat(StringFormatFlags.DirectionVertical);
+        private Font fontPercent = new Font("Arial", 8);
 
         // 設定事件觸發器
         public event EventHandler<CurrentSelect> OnFixPointMove;
@@ -313,8 +314,7 @@ namespace FixChart
 						new Point(GridRect.Left + GridRect.Width, YCoord));
                     if (StyleFlag.YShowTextList)
                     {
-                        using (Font font = new Font("Arial", 8))
-                            e.DrawString(string.Format("{0}", (i * 10)), font, bTextDark, new PointF(GridRect.Left, YCoord - 6), textRtoL);
+                        e.DrawString(string.Format("{0}", (i * 10)), fontPercent, bTextDark, new PointF(GridRect.Left, YCoord - 6), textRtoL);
                     }
 				}
                 if (!StyleFlag.YShowTextList)

@@ -262,9 +262,10 @@ namespace FixChart
             temp = new Point(FixPoint[(int)PointName.Slope].X - mData.DeltaT, FixPoint[(int)PointName.Slope].Y);
             temp = CoordGrid2Real(temp);
             using (Pen pen = new Pen(Color.Green, 2))
+            {
                 e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.Slope]), temp);
-            using (Pen pen = new Pen(Color.Green, 2))
                 e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.DeltaT]), temp);
+            }
             if (mData.Type != SmartFanDefault.Custom)
             {
                 Pen LineStyle = new Pen(pMainLine.Color, pMainLine.Width);
