@@ -77,7 +77,7 @@ namespace Example
                     // Nuvoton: the kernel makes smart-fan controls for these three chips only.
                     return new ScrollNuvoton
                     {
-                        ToleranceRang = d.GetRange(0), TargetTempRange = d.GetRange(1), StepUpRange = d.GetRange(2),
+                        ToleranceRange = d.GetRange(0), TargetTempRange = d.GetRange(1), StepUpRange = d.GetRange(2),
                         StepDownRange = d.GetRange(3), StopValueRange = d.GetRange(4), StartUpRange = d.GetRange(5),
                         StopTimeRange = d.GetRange(6)
                     };

@@ -110,7 +110,7 @@ namespace FixChart
         protected override void SetupPECI()
         {
             XCoordData.Clear();
-            switch(mPECI2) {
+            switch(mPECI) {
             case 0:
                 for (int i = TempRange.Min; i <= TempRange.Max; i++)
                 {

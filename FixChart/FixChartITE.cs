@@ -126,7 +126,7 @@ namespace FixChart
         protected override void SetupPECI()
         {
             XCoordData.Clear();
-            switch(mPECI2) {
+            switch(mPECI) {
                 case 0:
                     for (int i = TempRange.Min; i <= TempRange.Max; i++)
                     {
@@ -158,7 +158,7 @@ namespace FixChart
         protected override void SetupFixPoint()
         {
             int temp = mData.Temp;
-            switch(mPECI2) {
+            switch(mPECI) {
                 case 0:
                     temp = mData.Temp;
                 break;
@@ -189,7 +189,7 @@ namespace FixChart
             {
                 pe.Graphics.DrawString(String.Format("PWM:{0} ({1},{2})", mData.PWM, FixPoint[(int)PointName.PWM_TEMP].X, FixPoint[(int)PointName.PWM_TEMP].Y),
                                         Font, Brushes.Black, new Point(GridRect.Left + 2, GridRect.Top));
-                switch (mPECI2)
+                switch (mPECI)
                 {
                     case 0:
                         pe.Graphics.DrawString(String.Format("TEMP:{0}", mData.Temp),
@@ -269,15 +269,15 @@ namespace FixChart
             if (mData.Type != SmartFanDefault.Custom)
             {
                 Pen LineStyle = new Pen(pMainLine.Color, pMainLine.Width);
-                AdjustableArrowCap lineCap_start = new AdjustableArrowCap(6, 6, true);
-                LineStyle.CustomEndCap = lineCap_start;
+                AdjustableArrowCap lineCap_end = new AdjustableArrowCap(6, 6, true);
+                LineStyle.CustomEndCap = lineCap_end;
                 e.DrawLine(LineStyle, CoordGrid2Real(FixPoint[(int)PointName.PWM_TEMP]), CenterPoint(CoordGrid2Real(FixPoint[(int)PointName.PWM_TEMP]), CoordGrid2Real(FixPoint[(int)PointName.Slope])));
                 LineStyle.Dispose();
                 LineStyle = new Pen(Color.Green, 2);
-                LineStyle.CustomEndCap = lineCap_start;
+                LineStyle.CustomEndCap = lineCap_end;
                 e.DrawLine(LineStyle, temp, CenterPoint(temp, CoordGrid2Real(FixPoint[(int)PointName.DeltaT])));
                 LineStyle.Dispose();
-                lineCap_start.Dispose();
+                lineCap_end.Dispose();
             }
             base.DrawLine(e);
         }
@@ -354,7 +354,7 @@ namespace FixChart
         {
             mData.PWM = FixPoint[(int)PointName.PWM_TEMP].Y;
             mData.PWM = PWMRange.KeepInRange(mData.PWM);
-            switch(mPECI2) {
+            switch(mPECI) {
             case 0:
                 mData.Temp = FixPoint[(int)PointName.PWM_TEMP].X;
                 break;

@@ -19,12 +19,12 @@ namespace FixChart
         /// <summary>
         /// The slope is passed in as an int, but it is stored as a float.
         /// </summary>
-        public ITEData(bool inUse, SmartFanMode inMode, SmartFanDefault inType, int inTemp, int inPWM, int inSlop, int inDeltaT) :
+        public ITEData(bool inUse, SmartFanMode inMode, SmartFanDefault inType, int inTemp, int inPWM, int inSlope, int inDeltaT) :
             base(inUse, inMode, inType)
         {
             this.Temp = inTemp;
             this.PWM = inPWM;
-            this.Slope = inSlop;
+            this.Slope = inSlope;
             this.DeltaT = inDeltaT;
         }
         /// <summary>

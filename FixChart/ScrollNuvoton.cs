@@ -87,7 +87,7 @@ namespace FixChart
                 mData.Copy(value);
                 // Setting each slider value fires its ValueChanged handler, which writes the value
                 // back into mData; values equal to the current one fire nothing.
-                UpdateTraceBarValue();
+                UpdateTrackBarValue();
             }
         }
 
@@ -95,7 +95,7 @@ namespace FixChart
         /// Set ranges before Data: a TrackBar throws ArgumentOutOfRangeException when Value lies
         /// outside Minimum to Maximum.
         /// </summary>
-        public Range ToleranceRang
+        public Range ToleranceRange
         {
             get { return mToleranceRange; }
             set
@@ -445,7 +445,7 @@ namespace FixChart
         /// Order matters: each assignment raises an event that reads only its own slider, so the
         /// earlier fields are not disturbed by later ones.
         /// </summary>
-        private void UpdateTraceBarValue()
+        private void UpdateTrackBarValue()
         {
             this.tBTolerance.Value = mData.Tolerance;
 

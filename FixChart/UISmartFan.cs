@@ -8,7 +8,7 @@ namespace FixChart
     /// </summary>
     public class UISmartFan : FixChart
     {
-        protected short mPECI2;
+        protected short mPECI;
 
         //初始化值// 
         protected double mInterval = 0.03;       
@@ -22,10 +22,10 @@ namespace FixChart
 
         public short PECI
         {
-            get { return mPECI2; }
+            get { return mPECI; }
             set
             {
-                mPECI2 = value;
+                mPECI = value;
                 SetupPECI();
                 this.Invalidate();
             }

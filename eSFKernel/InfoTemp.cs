@@ -5,7 +5,7 @@ namespace eSFKernel
     public class InfoTemp : InfoBase
     {
         protected int mValue;  // Unit : Centigrade
-        protected short mPECI2;
+        protected short mPECI;
         protected StrTable.WMIControl GetTemp = new StrTable.WMIControl("AcpiHMM", "GetTemp");
 
         /// <summary>
@@ -15,7 +15,7 @@ namespace eSFKernel
         {
             get
             {
-                return mPECI2;
+                return mPECI;
             }
         }
 
@@ -29,9 +29,9 @@ namespace eSFKernel
                 // Reads the reading mode once here; only Get refreshes the value afterwards.
                 switch ((uint)GetTemp["PECI"])
                 {
-                    case 0: mPECI2 = 0; break;
-                    case 1: mPECI2 = 1; break;
-                    case 2: mPECI2 = 2; break;
+                    case 0: mPECI = 0; break;
+                    case 1: mPECI = 1; break;
+                    case 2: mPECI = 2; break;
                 }
             }
             catch (Exception e)
@@ -75,7 +75,7 @@ namespace eSFKernel
             // Returns an empty string when the mode is not 0, 1 or 2.
             string result = "";
 
-            switch (mPECI2)
+            switch (mPECI)
             {
                 case 0:
                     result = Temperature.ToString() + " ℃";

@@ -150,7 +150,7 @@ public class FixChartTests
     public void NuvotonSlidersFollowDataAndWriteBack()
     {
         var chart = new ScrollNuvoton();
-        chart.ToleranceRang = new Range(0, 7);
+        chart.ToleranceRange = new Range(0, 7);
         chart.TargetTempRange = new Range(0, 255);
         chart.StepUpRange = new Range(1, 255);
         chart.StepDownRange = new Range(1, 255);
