@@ -591,7 +591,7 @@ namespace FixChart
             Trace.WriteLine("FixPointLimited");
             CurrentSelect args = new CurrentSelect(g);
             OnFixPointMoveEvent(args);
-            return (g = args.Position);
+            return args.Position;
         }
 
         protected virtual void OnFixPointMoveEvent(CurrentSelect e)

@@ -207,18 +207,14 @@ namespace FixChart
             {
                 //Up
                 case (int)PointName.High:
-                    Point position;
-                    position = new Point();
-                    position = CoordGrid2Real(new Point(FixPoint[(int)PointName.Low].X + (int)(mInterval * mRange[(int)RangeName.Temp].GetRange),
+                    Point position = CoordGrid2Real(new Point(FixPoint[(int)PointName.Low].X + (int)(mInterval * mRange[(int)RangeName.Temp].GetRange),
                                                         FixPoint[(int)PointName.Low].Y + (int)(mInterval * mRange[(int)RangeName.PWM].GetRange)));
                     e.FillRectangle(Brushes.PowderBlue, new Rectangle(position.X, GridRect.Top,
                                     GridRect.Right - position.X, position.Y - GridRect.Top));
                     break;
                 //Down
                 case (int)PointName.Low:
-                    Point position2;
-                    position2 = new Point();
-                    position2 = CoordGrid2Real(new Point(FixPoint[(int)PointName.High].X - (int)(mInterval * mRange[(int)RangeName.Temp].GetRange),
+                    Point position2 = CoordGrid2Real(new Point(FixPoint[(int)PointName.High].X - (int)(mInterval * mRange[(int)RangeName.Temp].GetRange),
                                                         FixPoint[(int)PointName.High].Y - (int)(mInterval * mRange[(int)RangeName.PWM].GetRange)));
                     e.FillRectangle(Brushes.PowderBlue, new Rectangle(GridRect.Left, position2.Y,
                                     position2.X - GridRect.Left, GridRect.Bottom - position2.Y));

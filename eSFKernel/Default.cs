@@ -91,11 +91,8 @@ namespace eSFKernel
                         // out to the base group.
                         if (mChip == SmartFanChip.ITE)
                         {
-                            // The mPECI starting value is always replaced by the returnTjMax
-                            // result before it is tested.
-                            int TjMax = (int)mPECI;
                             InfoTjMax Tj = new InfoTjMax();
-                            TjMax = Tj.returnTjMax();
+                            int TjMax = Tj.returnTjMax();
                             // A TjMax above 95 uses the 400 group; 95 or lower uses the 430 group.
                             // With mode Performance (2), for example, that is key 402 or 432.
                             if (TjMax > 95)

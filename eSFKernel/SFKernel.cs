@@ -107,13 +107,11 @@ namespace eSFKernel
             {
                 try
                 {
-                    int StrID = 0;
-
                     WmiMethod[method][func] = i;
                     WmiMethod[method].InvokeMethod();
                     // The firmware value is read as unsigned and then narrowed to int, so a value
                     // above int.MaxValue becomes negative and is skipped.
-                    StrID = (int)(uint)WmiMethod[method]["StrID"];
+                    int StrID = (int)(uint)WmiMethod[method]["StrID"];
 
                     if (StrID <= 0) continue;
 
@@ -246,8 +244,7 @@ namespace eSFKernel
             }
 
             // get temp_id from Defalut Set
-            int TempID = 257;
-            TempID = mDefaultSFTemp.Get(SFStrID);
+            int TempID = mDefaultSFTemp.Get(SFStrID);
             if (Info.ContainsKey(TempID))
             {
                 result = TempID;
