@@ -216,8 +216,8 @@ namespace StrTable
         }
 
 		/// <summary>
-		/// Returns 0 for an ID that is not mapped. 0 is also SIOFan, so callers cannot tell "none"
-		/// from the fan base.
+		/// Returns Error for an ID that is not mapped. Error is 0, as is SIOFan, so callers cannot
+		/// tell "none" from the fan base.
 		/// </summary>
 		public static int SmartFanFanID(int SFStrID)
 		{
@@ -245,7 +245,7 @@ namespace StrTable
 				case StrID.SystemFan2SmartFanControl: return StrID.SystemFan2SmartFanControlSpeed;
 				case StrID.SystemFan3SmartFanControl: return StrID.SystemFan3SmartFanControlSpeed;
 				case StrID.SystemFan4SmartFanControl: return StrID.SystemFan4SmartFanControlSpeed;
-				default: return 0;
+				default: return Error;
 			}
 		}
     }

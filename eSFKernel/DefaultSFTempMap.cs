@@ -14,7 +14,7 @@ namespace eSFKernel
         private SaveControl SFTempMapList = new SaveControl();
         /// <summary>
         /// Cut-off date parsed from "MMddyy". Models dated on or after it read all three IDs from
-        /// 0x101; older ones use a separate ID for each.
+        /// CPUTemp; older ones use a separate ID for each.
         /// </summary>
         private DateTime DateForTemp = DateTime.ParseExact("100110", "MMddyy", null, System.Globalization.DateTimeStyles.AllowWhiteSpaces);
         
@@ -22,15 +22,15 @@ namespace eSFKernel
         {
             if (date >= DateForTemp)
             {
-                SFTempMapList.Add(0x401, 0x101);
-                SFTempMapList.Add(0x402, 0x101);
-                SFTempMapList.Add(0x403, 0x101);
+                SFTempMapList.Add(StringTable.StrID.CPUSmartFan, StringTable.StrID.CPUTemp);
+                SFTempMapList.Add(StringTable.StrID.SystemSmartFan, StringTable.StrID.CPUTemp);
+                SFTempMapList.Add(StringTable.StrID.PowerSmartFan, StringTable.StrID.CPUTemp);
             }
             else
             {
-                SFTempMapList.Add(0x401, 0x101);
-                SFTempMapList.Add(0x402, 0x102);
-                SFTempMapList.Add(0x403, 0x105);
+                SFTempMapList.Add(StringTable.StrID.CPUSmartFan, StringTable.StrID.CPUTemp);
+                SFTempMapList.Add(StringTable.StrID.SystemSmartFan, StringTable.StrID.SystemTemp);
+                SFTempMapList.Add(StringTable.StrID.PowerSmartFan, StringTable.StrID.PowerTemp);
             }
 
             // Loaded after the built-in entries, so the file overrides them.
@@ -38,9 +38,10 @@ namespace eSFKernel
         }
         public int Get(int SFStrID)
         {
-            // An unknown ID falls back to 0x101, the same value the built-in table uses for 0x401.
+            // An unknown ID falls back to CPUTemp, the same value the built-in table uses for
+            // CPUSmartFan.
             if (!SFTempMapList.SaveDataList.ContainsKey(SFStrID))
-                return 0x101;
+                return StringTable.StrID.CPUTemp;
             return (int)SFTempMapList[SFStrID];
         }
     }
@@ -55,9 +56,9 @@ namespace eSFKernel
         
         public DefaultSFCtrlRef(string modelName)
         {
-            SFCtrlRefList.Add(0x401, 0);   //SFStrID 0x401
-            SFCtrlRefList.Add(0x402, 0);   //SFStrID 0x402
-            SFCtrlRefList.Add(0x403, 0);   //SFStrID 0x403
+            SFCtrlRefList.Add(StringTable.StrID.CPUSmartFan, 0);
+            SFCtrlRefList.Add(StringTable.StrID.SystemSmartFan, 0);
+            SFCtrlRefList.Add(StringTable.StrID.PowerSmartFan, 0);
 
             SFCtrlRefList.Load(Application.StartupPath + @"\Default\" + modelName + @"_Ref.xml");
         }

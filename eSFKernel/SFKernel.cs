@@ -103,7 +103,7 @@ namespace eSFKernel
         {
             if (WmiMethod.ContainsKey(method) == false) return;
 
-            for (int i = 1; i < 10; i++)
+            for (int i = 1; i < StringTable.SearchCount; i++)
             {
                 try
                 {
@@ -222,15 +222,15 @@ namespace eSFKernel
 
         /// <summary>
         /// Picks the first present id of the default list, then lets the model's temperature map
-        /// override it when that id is present. If none is present, 257 is returned even though it
-        /// is absent from the table.
+        /// override it when that id is present. If none is present, CPUTemp is returned even though
+        /// it is absent from the table.
         /// </summary>
         protected int GetTempID(int SFStrID)
         {
-            int result = 257;
-            int[] defaultList = { 257, 
-                                    262,
-                                    263,
+            int result = StringTable.StrID.CPUTemp;
+            int[] defaultList = { StringTable.StrID.CPUTemp, 
+                                    StringTable.StrID.CPUTcontrol,
+                                    StringTable.StrID.SoCTemperature,
                                 };
 
             // get default temp_id
