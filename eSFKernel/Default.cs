@@ -22,7 +22,7 @@ namespace eSFKernel
         private const int mRange = 300;
         private const int mDTS = 400;
         /// <summary>
-        /// Used only as a preset value in the tables, never as a key offset.
+        /// Added to mDTS for the group that is used when TjMax is 95 or lower.
         /// </summary>
         private const int mDTS_under95 = 0x1E;
         private SmartFanChip mChip;
@@ -101,7 +101,7 @@ namespace eSFKernel
                             }
                             else
                             { 
-                            return mDefaultList[(430) + (int)mode];
+                            return mDefaultList[mDTS + mDTS_under95 + (int)mode];
                             }
                         }
                         else
@@ -136,45 +136,43 @@ namespace eSFKernel
             }
             catch
             {
-                return new FixChart.Range(0, mPECI);
+                return new FixChart.Range(0, 100);
             }
         }
 
         protected void CreateITE()
         {
-            // In the Disable rows, mAMD and mDTS are used as the data values 200 and 400, not as
-            // key offsets.
-            mDefaultList.Add(0, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, mDTS, 0, 0));
+            mDefaultList.Add(0, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 400, 0, 0));
             mDefaultList.Add(1, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x2B, 0x38, 0xA, 0x3));
             mDefaultList.Add(2, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x3C, 0x28, 0xf, 0x3));
             mDefaultList.Add(3, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x46, 0x5, 0xf, 0x3));
 
-            mDefaultList.Add(mPECI, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, mDTS, 0, 0));
-            mDefaultList.Add(mPECI + 1, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, mDTS_under95, 0xB4, 0xA, 0x3));
+            mDefaultList.Add(mPECI, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 400, 0, 0));
+            mDefaultList.Add(mPECI + 1, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x1E, 0xB4, 0xA, 0x3));
             mDefaultList.Add(mPECI + 2, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x1D, 0x22, 0xA, 0x3));
             mDefaultList.Add(mPECI + 3, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x1A, 0xD, 0xC, 0x3));
             
-            mDefaultList.Add(mAMD, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, mDTS, 0, 0));
+            mDefaultList.Add(mAMD, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 400, 0, 0));
             mDefaultList.Add(mAMD + 1, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x1B, 0x38, 0x6, 0x3));
             mDefaultList.Add(mAMD + 2, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x33, 0x28, 0xf, 0x3));
             mDefaultList.Add(mAMD + 3, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x34, 0xA, 0xf, 0x3));
 
-            mDefaultList.Add(mDTS, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, mDTS, 0, 0));
+            mDefaultList.Add(mDTS, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 400, 0, 0));
             mDefaultList.Add(mDTS + 1, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x46, 0xB4, 0xA, 0x3));
             mDefaultList.Add(mDTS + 2, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x47, 0x22, 0xA, 0x3));
             mDefaultList.Add(mDTS + 3, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x4A, 0xD, 0xC, 0x3));
 
-            mDefaultList.Add(430, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, mDTS, 0, 0));
+            mDefaultList.Add(mDTS + mDTS_under95, new ITEData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 400, 0, 0));
             // The 430 group is the Westmere set for TjMax at or below 95; its Temp values sit
             // below those of the 400 group.
-            mDefaultList.Add(430 + 1, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x2D , 0xB4, 0xA, 0x3));
-            mDefaultList.Add(430 + 2, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x2E, 0x22, 0xA, 0x3));
-            mDefaultList.Add(430 + 3, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x31, 0xD, 0xC, 0x3));
+            mDefaultList.Add(mDTS + mDTS_under95 + 1, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x2D , 0xB4, 0xA, 0x3));
+            mDefaultList.Add(mDTS + mDTS_under95 + 2, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x2E, 0x22, 0xA, 0x3));
+            mDefaultList.Add(mDTS + mDTS_under95 + 3, new ITEData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x31, 0xD, 0xC, 0x3));
 
             //Range:
             mDefaultList.Add(mRange, new Range(0, 255));
 
-            mDefaultList.Add(mRange + 1, new Range(0, mPECI));
+            mDefaultList.Add(mRange + 1, new Range(0, 100));
             mDefaultList.Add(mRange + 2, new Range(0, 0xF));
             mDefaultList.Add(mRange + 3, new Range(1, 0xF));
         }
@@ -184,37 +182,37 @@ namespace eSFKernel
         /// </summary>
         protected void CreateFintek()
         {
-            mDefaultList.Add(0, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, 0, mRange, mRange));
-            mDefaultList.Add(1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x3F, 0x2B, mAMD, 0x3A));
-            mDefaultList.Add(2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x50, 0x3C, mAMD, mDTS_under95));
-            mDefaultList.Add(3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x55, 0x46, mAMD, 0xF));
+            mDefaultList.Add(0, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 0, 300, 300));
+            mDefaultList.Add(1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x3F, 0x2B, 0xC8, 0x3A));
+            mDefaultList.Add(2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x50, 0x3C, 0xC8, 0x1E));
+            mDefaultList.Add(3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x55, 0x46, 0xC8, 0xF));
 
-            mDefaultList.Add(mPECI, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, 0, mRange, mRange));
-            mDefaultList.Add(mPECI + 1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, mDTS_under95, 0x28, mAMD, 0x3A));
-            mDefaultList.Add(mPECI + 2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0xF, 0x14, mAMD, mDTS_under95));
-            mDefaultList.Add(mPECI + 3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x8, 0xA, mAMD, 0xF));
+            mDefaultList.Add(mPECI, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 0, 300, 300));
+            mDefaultList.Add(mPECI + 1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x1E, 0x28, 0xC8, 0x3A));
+            mDefaultList.Add(mPECI + 2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0xF, 0x14, 0xC8, 0x1E));
+            mDefaultList.Add(mPECI + 3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x8, 0xA, 0xC8, 0xF));
 
-            mDefaultList.Add(mAMD, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, 0, mRange, mRange));
-            mDefaultList.Add(mAMD + 1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x3C, 0x25, mAMD, 0x38));
-            mDefaultList.Add(mAMD + 2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x41, 0x34, mAMD, 0x28));
-            mDefaultList.Add(mAMD + 3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x44, 0x3C, mAMD, 0xF));
+            mDefaultList.Add(mAMD, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 0, 300, 300));
+            mDefaultList.Add(mAMD + 1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x3C, 0x25, 0xC8, 0x38));
+            mDefaultList.Add(mAMD + 2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x41, 0x34, 0xC8, 0x28));
+            mDefaultList.Add(mAMD + 3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x44, 0x3C, 0xC8, 0xF));
 
-            mDefaultList.Add(mDTS, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, mDTS, 0, 0));
+            mDefaultList.Add(mDTS, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 400, 0, 0));
             mDefaultList.Add(mDTS + 1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x46, 0xB4, 0xA, 0x3));
             mDefaultList.Add(mDTS + 2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x47, 0x22, 0xA, 0x3));
             mDefaultList.Add(mDTS + 3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x4A, 0xD, 0xC, 0x3));
 
-            mDefaultList.Add(430, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, mAMD, mDTS, 0, 0));
-            mDefaultList.Add(430 + 1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x2D, 0xB4, 0xA, 0x3));
-            mDefaultList.Add(430 + 2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x2E, 0x22, 0xA, 0x3));
-            mDefaultList.Add(430 + 3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x31, 0xD, 0xC, 0x3));
+            mDefaultList.Add(mDTS + mDTS_under95, new FintekData(false, SmartFanMode.Disable, SmartFanDefault.Disable, 200, 400, 0, 0));
+            mDefaultList.Add(mDTS + mDTS_under95 + 1, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Conservative, 0x2D, 0xB4, 0xA, 0x3));
+            mDefaultList.Add(mDTS + mDTS_under95 + 2, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Performance, 0x2E, 0x22, 0xA, 0x3));
+            mDefaultList.Add(mDTS + mDTS_under95 + 3, new FintekData(false, SmartFanMode.AutomaticMode, SmartFanDefault.Aggressive, 0x31, 0xD, 0xC, 0x3));
 
             //Range:
             mDefaultList.Add(mRange, new Range(0, 255));
 
             // Fintek defines Range slots only for indexes 0 and 1; any other index takes the
             // fallback in GetRange.
-            mDefaultList.Add(mRange + 1, new Range(0, mPECI));
+            mDefaultList.Add(mRange + 1, new Range(0, 100));
         }
 
         protected void CreateNuvoton()
