@@ -436,9 +436,7 @@ namespace FixChart
 
         protected virtual void DrawXYString(Graphics e)
         {
-            string str = "";
-
-            str = XCoordText + (StyleFlag.XShowTextUnit ? "(" + XUnitText + ")" : "");
+            string str = XCoordText + (StyleFlag.XShowTextUnit ? "(" + XUnitText + ")" : "");
             e.DrawString(str, Font, bTextDark, new Point(GridRect.Left + GridRect.Width / 2 - (int)(e.MeasureString(str, Font).Width / 2), GridRect.Top + GridRect.Height + 10));
 
 			str = YCoordText + (StyleFlag.YShowTextUnit ? "(" + YUnitText + ")" : "");

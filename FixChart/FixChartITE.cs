@@ -258,13 +258,11 @@ namespace FixChart
         /// </summary>
         protected override void DrawLine(Graphics e)
         {
-            Point temp;
-            temp = new Point(FixPoint[(int)PointName.Slope].X - mData.DeltaT, FixPoint[(int)PointName.Slope].Y);
-            temp = CoordGrid2Real(temp);
+            Point deltaTTop = CoordGrid2Real(new Point(FixPoint[(int)PointName.Slope].X - mData.DeltaT, FixPoint[(int)PointName.Slope].Y));
             using (Pen pen = new Pen(Color.Green, 2))
             {
-                e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.Slope]), temp);
-                e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.DeltaT]), temp);
+                e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.Slope]), deltaTTop);
+                e.DrawLine(pen, CoordGrid2Real(FixPoint[(int)PointName.DeltaT]), deltaTTop);
             }
             if (mData.Type != SmartFanDefault.Custom)
             {
@@ -275,7 +273,7 @@ namespace FixChart
                 LineStyle.Dispose();
                 LineStyle = new Pen(Color.Green, 2);
                 LineStyle.CustomEndCap = lineCap_end;
-                e.DrawLine(LineStyle, temp, CenterPoint(temp, CoordGrid2Real(FixPoint[(int)PointName.DeltaT])));
+                e.DrawLine(LineStyle, deltaTTop, CenterPoint(deltaTTop, CoordGrid2Real(FixPoint[(int)PointName.DeltaT])));
                 LineStyle.Dispose();
                 lineCap_end.Dispose();
             }
